@@ -58,6 +58,9 @@ namespace UnityEngine
         /// <summary>The file PlayerPrefs live in; null keeps them in memory.</summary>
         public static void UsePrefsFile(string path) { PlayerPrefs.Open(path); }
 
+        /// <summary>Every saved key and its value.</summary>
+        public static IEnumerable<KeyValuePair<string, string>> Prefs() { return PlayerPrefs.All(); }
+
         /// <summary>Every live component of type T in the scene, in creation order.</summary>
         public static List<T> FindAll<T>()
         {
