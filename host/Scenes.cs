@@ -7,7 +7,7 @@ using static Build;
 /// The scenes the game loads, built from code as its scene files would hold them: the real
 /// components, the hierarchies the code walks, and blank placeholders for the art.
 /// </summary>
-static class Scenes
+public static class Scenes
 {
     /// <summary>Registers every scene; the first, the loading screen, is build index 0.</summary>
     public static void Register()

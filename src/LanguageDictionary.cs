@@ -166,6 +166,8 @@ public static class LanguageDictionary
 			stringList.Add ("SHADOWS", "SHADOWS");
 			stringList.Add ("ATTACK BUTTON", "ATTACK BUTTON");
 			stringList.Add ("AUDIO", "AUDIO");
+			stringList.Add ("DISABLE\nAUDIO", "DISABLE\nAUDIO");
+			stringList.Add ("ENABLE\nAUDIO", "ENABLE\nAUDIO");
 			stringList.Add ("NOTIFICATIONS", "NOTIFICATIONS");
 			stringList.Add ("JOURNAL", "JOURNAL");
 			stringList.Add("NEW QUESTS!!!", "NEW QUESTS!!!");
@@ -425,6 +427,8 @@ public static class LanguageDictionary
 			stringList.Add ("SHADOWS", "SOMBRAS");
 			stringList.Add ("ATTACK BUTTON", "BOTÓN DE ATAQUE");
 			stringList.Add ("AUDIO", "AUDIO");
+			stringList.Add ("DISABLE\nAUDIO", "DESACTIVAR\nAUDIO");
+			stringList.Add ("ENABLE\nAUDIO", "ACTIVAR\nAUDIO");
 			stringList.Add ("NOTIFICATIONS", "NOTIFICACIONES");
 			stringList.Add ("JOURNAL", "DIARIO");
 			stringList.Add("NEW QUESTS!!!", "MÁS MISIONES!!!");
@@ -682,6 +686,8 @@ public static class LanguageDictionary
 			stringList.Add ("SHADOWS", "SOMBRAS");
 			stringList.Add ("ATTACK BUTTON", "BOTÃO DE ATAQUE");
 			stringList.Add ("AUDIO", "ÁUDIO");
+			stringList.Add ("DISABLE\nAUDIO", "DESATIVAR\nÁUDIO");
+			stringList.Add ("ENABLE\nAUDIO", "ATIVAR\nÁUDIO");
 			stringList.Add ("NOTIFICATIONS", "NOTIFICAÇÕES");
 			stringList.Add ("JOURNAL", "JORNAL");
 			stringList.Add ("NEW QUESTS!!!", "MAIS MISSÕES!!!");

@@ -21,7 +21,8 @@ public class Spawn : MonoBehaviour
             return;
         }
 
-        Transform spawned = Instantiate(prefab, transform);
+        Transform spawned = ObjectPool.manager.instantiate(prefab, transform.position, transform.eulerAngles);
+        spawned.parent = transform;
 
         // Enemy and Civilian read these in Start, which runs after this.
         Enemy enemy = spawned.GetComponent<Enemy>();

@@ -9,6 +9,7 @@ public class TutorialTarget : MonoBehaviour
         // Each target adds to enemyCount. Fall only reads it, so the gates open only if some other
         // code decrements the count before then.
         Level.manager.enemyCount++;
+        Level.manager.targetList.Add(transform);
     }
 
     /// <summary>
