@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using Heyzap;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game as a player meets it: the host's scenes and typed commands, a save kept in memory,
+/// time stepped in frames.
+/// </summary>
+static class Play
+{
+    static StringWriter log = new StringWriter();
+    static int exceptions;
+
+    public static string Log { get { return log.ToString(); } }
+
+    /// <summary>A player past the tutorial, with the revolver and no bank gift due.</summary>
+    public static (string, object)[] Veteran
+    {
+        get
+        {
+            return new (string, object)[] { ("tutorial", 1), ("started_games", 1), ("triedRandomChars", 1), ("chosenChar", 0), ("cw", 0), ("cwm", 0), ("cu", 0), ("hfg", 100), ("gl", 1), ("lts", DateTime.Now.ToBinary().ToString()) };
+        }
+    }
+
+    public static void Start(string scene, params (string key, object value)[] save)
+    {
+        log = new StringWriter();
+        Engine.Output = log;
+        Engine.UsePrefsFile(null);
+        Engine.Seed(7);
+        HZIncentivizedAd.served = true;
+        HZIncentivizedAd.skip = false;
+        HZIncentivizedAd.Fetch();
+        foreach (var (key, value) in save)
+        {
+            if (value is int i) PlayerPrefs.SetInt(key, i);
+            else PlayerPrefs.SetString(key, (string)value);
+        }
+        exceptions = Engine.Exceptions;
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Engine.Step(Commands.FrameTime);
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string c in commands) Commands.Execute(c);
+    }
+
+    public static void NoExceptions() { Assert.True(exceptions == Engine.Exceptions, Log); }
+
+    /// <summary>Walks to the column of the last tile, then up it until the next module is reached.</summary>
+    public static void WalkToNextLevel()
+    {
+        Transform module = Level.manager.lastModule;
+        for (int i = 0; i < 30 && Level.manager.lastModule == module; i++)
+        {
+            float dx = Level.manager.lastTile[0].position.x - Character.controller.currentPlayerTile.x;
+            Do(dx > 0 && i % 4 != 3 ? "swipe right" : dx < 0 && i % 4 != 3 ? "swipe left" : "swipe up");
+        }
+        Do("wait 2.5");
+    }
+
+    /// <summary>Steps into line with the nearest target of that tag and shoots until none is left.</summary>
+    public static void Hunt(string tag = "Enemy")
+    {
+        for (int i = 0; i < 60 && Level.manager.targetList.Any(t => t != null && t.tag == tag) && Character.controller.lifeCount > 0; i++)
+        {
+            Vector3 me = Character.controller.currentPlayerTile;
+            Transform enemy = Level.manager.targetList.Where(t => t != null && t.tag == tag)
+                .OrderBy(t => Mathf.Abs(t.position.x - me.x) + Mathf.Abs(t.position.z - me.z)).FirstOrDefault();
+            if (enemy == null) { Do("wait 0.5"); continue; }
+            float dx = enemy.position.x - me.x, dz = enemy.position.z - me.z;
+            if (dx == 0 && Mathf.Abs(dz) <= 4) Do(dz > 0 ? "hold up" : "hold down");
+            else if (dz == 0 && Mathf.Abs(dx) <= 3) Do(dx > 0 ? "hold right" : "hold left");
+            else if (dx != 0 && i % 3 != 2) Do(dx > 0 ? "swipe right" : "swipe left");
+            else Do(dz > 0 ? "swipe up" : "swipe down");
+        }
+    }
+}
