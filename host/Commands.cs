@@ -21,7 +21,7 @@ public static class Commands
         "hold up|down|left|right    aim without stepping, then release to shoot\n" +
         "tap                        shoot where the hero faces\n" +
         "key Escape|A|D|Alpha1|JoystickButton9\n" +
-        "click Class.Method [arg]   what a button does\n" +
+        "click Class.Method [arg]   what a button does (Class may be the button's object name)\n" +
         "wait SECONDS               let time pass\n" +
         "app pause|resume           the phone sends the game to the background and back\n" +
         "ads on|off|skip|watch      rewarded videos served or not; the viewer skips or watches\n" +
@@ -150,21 +150,19 @@ public static class Commands
     {
         string[] parts = arg.Split(' ', 2);
         string[] target = parts[0].Split('.');
-        Type type = typeof(Game).Assembly.GetType(target[0]);
+        int count = parts.Length > 1 ? 1 : 0;
+        MethodInfo method = null;
         object component = null;
-        if (type != null)
-            foreach (MonoBehaviour mb in Engine.FindAll<MonoBehaviour>())
-                if (type.IsInstanceOfType(mb)) { component = mb; break; }
+        // The target is a class, or the name of the button's object when several share a class.
+        foreach (MonoBehaviour mb in Engine.FindAll<MonoBehaviour>())
+        {
+            if (mb.GetType().Name != target[0] && mb.name != target[0]) continue;
+            method = Array.Find(mb.GetType().GetMethods(), m => m.Name == target[1] && m.GetParameters().Length == count);
+            if (method != null) { component = mb; break; }
+        }
         if (component == null)
         {
-            Print("No " + target[0] + " in this scene");
-            return;
-        }
-        int count = parts.Length > 1 ? 1 : 0;
-        MethodInfo method = Array.Find(type.GetMethods(), m => m.Name == target[1] && m.GetParameters().Length == count);
-        if (method == null)
-        {
-            Print("No button calls " + parts[0] + (count == 1 ? " with an argument" : ""));
+            Print("No button calls " + parts[0] + (count == 1 ? " with an argument" : "") + " in this scene");
             return;
         }
         object[] args = count == 0 ? null : new[] { Argument(method.GetParameters()[0].ParameterType, parts[1]) };

@@ -294,10 +294,10 @@ public static class Scenes
     {
         SpawnObjects enemy = SpawnObjects.enemy;
         var layoutA = new[] { (enemy, 0, 7), (enemy, -2, 10), (SpawnObjects.box, 2, 5), (SpawnObjects.civilian, -1, 3) };
-        var layoutB = new[] { (enemy, 1, 8), (SpawnObjects.tnt, -1, 6), (SpawnObjects.toilet, 2, 9), (SpawnObjects.cactus, -2, 4) };
+        var layoutB = new[] { (enemy, 1, 8), (enemy, -1, 10), (SpawnObjects.tnt, -1, 6), (SpawnObjects.toilet, 2, 9), (SpawnObjects.cactus, -2, 4) };
         Transform[] Theme(string theme, string next, params (SpawnObjects, int, int)[] extra)
         {
-            return new[] { Module(theme + "A", next, false, false, Join(layoutA, extra)), Module(theme + "B", next, false, false, layoutB) };
+            return new[] { Module(theme + "A", next, false, false, Poster, Join(layoutA, extra)), Module(theme + "B", next, false, false, layoutB) };
         }
         level.cityModules = Theme("city", "city desert");
         level.mineModules = Theme("mine", "mine desert", (SpawnObjects.goldNugget, 2, 2));
@@ -364,6 +364,15 @@ public static class Scenes
         gateController.gate = gate.transform;
         foreach (var s in spawns) Obj("spawn", root, s.x, s.z).AddComponent<Spawn>().ObjectToSpawn = s.what;
         return Prefab(root).transform;
+    }
+
+    // A wanted poster on a tile: stepping on it tears the paper down and opens the papers.
+    static (int, int)[] Poster(GameObject root)
+    {
+        GameObject poster = Obj("poster", root, -2, 1);
+        Obj("paper", poster);
+        poster.AddComponent<PosterTrigger>();
+        return new (int, int)[0];
     }
 
     static PurchaseTrigger Slot(GameObject parent, float x, float z)

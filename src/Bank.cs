@@ -25,7 +25,7 @@ public class Bank : MonoBehaviour
 
     public void SpendMoney(int value = 0)
     {
-        bankBalance += value;
+        bankBalance -= value;
 
         moneyCounter.text = "$" + bankBalance;
 

@@ -584,7 +584,7 @@ public class Civilian : MonoBehaviour
         if (wanted)
         {
             Audio.manager.Play("mexicanSecondChance");
-            Wanted.manager.WantedKilled();
+            StartCoroutine(Wanted.manager.WantedKilled());
         }
 
         if(isInside == false)

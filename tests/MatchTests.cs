@@ -92,4 +92,164 @@ public class MatchTests
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
         Play.NoExceptions();
     }
+
+    [Fact]
+    public void PausingWithEnemiesAliveResumesAfterACountdown()
+    {
+        Play.ToFirstFight();
+        Play.Do("key Escape");
+        Assert.Contains("PAUSED", Play.Log);
+        Assert.True(Ask.Active(Game.manager.panelPause));
+        Assert.True(Ask.Active(MainUI.manager.panelWanted));
+        Play.Do("click Game.PauseResume");
+        Assert.Contains("RESUMED", Play.Log);
+        Text countdown = Game.manager.countdown.GetComponent<Text>();
+        Assert.Equal("3", countdown.text);
+        Play.Do("wait 1");
+        Assert.Equal("2", countdown.text);
+        Play.Do("wait 1.5");
+        Assert.True(Game.manager.isPaused);
+        Play.Do("wait 0.6");
+        Assert.Equal("0", countdown.text);
+        Assert.False(Game.manager.isPaused);
+        Assert.False(Ask.Active(Game.manager.panelPause));
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void PausingWithNoEnemyLeftResumesAtOnce()
+    {
+        Play.Start("gameplay", Play.Veteran);
+        Play.Do("click MainUI.StartGame", "wait 0.2", "click Game.PauseResume", "click Game.PauseResume");
+        Assert.False(Ask.Active(Game.manager.countdown));
+        Play.Do("wait 0.2");
+        Assert.False(Game.manager.isPaused);
+    }
+
+    [Fact]
+    public void GivingUpEndsTheMatchAsAGiveUp()
+    {
+        Play.ToFirstFight();
+        Play.Do("click Game.PauseResume", "click MainUI.ForceGameover", "wait 3");
+        Assert.Contains("GAME OVER!", Play.Log);
+        Assert.True(Ask.Active(Game.manager.panelGameOver));
+        Assert.Equal("GAVE UP ON", Stats.manager.levelTitle.text);
+        Assert.Contains("Level 1", Stats.manager.actualLevelText.text);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void AShotDownHeroWatchesAVideoAndGetsUpWithFullLivesAndAMomentOfGodMode()
+    {
+        Play.ToFirstFight();
+        Play.StandUntilShotDown();
+        Assert.Contains("Player took: ", Play.Log);
+        Assert.Contains("Player died!", Play.Log);
+        Assert.False(Character.controller.enabled);
+        Play.Do("wait 1.2");
+        Assert.True(Ask.Active(Game.manager.secondChance));
+        Play.Do("click btBigReviveVideo.ShowVideo", "wait 0.1");
+        Assert.Contains("Video reward: Second Chance", Play.Log);
+        Assert.True(Ask.Active(MainUI.manager.secondChanceConfirmation));
+        Play.Do("click MainUI.Continue");
+        Assert.Contains("PLAYER USED A SECOND CHANCE!", Play.Log);
+        Assert.Equal(3, Character.controller.lifeCount);
+        Assert.True(Game.manager.godMode);
+        Assert.True(Stats.manager.revivedWithVideo);
+        Play.Do("wait 2.1");
+        Assert.False(Game.manager.godMode);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void TheSecondChanceIsOfferedOncePerMatch()
+    {
+        Play.ToFirstFight();
+        Play.StandUntilShotDown();
+        Play.Do("wait 1.2", "click btBigReviveVideo.ShowVideo", "wait 0.1", "click MainUI.Continue", "wait 2.1");
+        Play.StandUntilShotDown();
+        Play.Do("wait 1.2");
+        Assert.False(Ask.Active(Game.manager.secondChance));
+        Assert.True(Game.manager.isOver);
+    }
+
+    [Fact]
+    public void WithNoMoneyAndNoVideoDeathEndsTheMatchAtOnce()
+    {
+        Play.ToFirstFight();
+        Play.Do("ads off");
+        Play.StandUntilShotDown();
+        Play.Do("wait 1.2");
+        Assert.False(Ask.Active(Game.manager.secondChance));
+        Assert.True(Game.manager.isOver);
+    }
+
+    [Fact]
+    public void WhenTheOfferRunsOutTheResultsShowTheBioAndTheSavedStats()
+    {
+        Play.ToFirstFight();
+        Play.Hunt();
+        int kills = Stats.manager.killedBandits;
+        Play.WalkToNextLevel();
+        Play.StandUntilShotDown();
+        Play.Do("wait 7");
+        Assert.Contains("Second Chance timer has reached the end", Play.Log);
+        Assert.Contains("Showing Game Over", Play.Log);
+        Assert.True(Ask.Active(Game.manager.panelGameOver));
+        Assert.StartsWith("The Sheriff killed", Stats.manager.statsNote.text);
+        Assert.Equal(kills, PlayerPrefs.GetInt("ltBandits"));
+        Assert.Equal(Stats.manager.completedLevels * Parameters.standardSaveMultiplier, PlayerPrefs.GetInt(Parameters.bestLevel));
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void ReplayAfterAnEarlyMatchPlaysAgainAndTheMenuButtonGoesToTheFirstScene()
+    {
+        Play.Start("gameplay", Play.Veteran);
+        Play.Do("click MainUI.StartGame", "click MainUI.ForceGameover", "wait 3", "key Escape");
+        Assert.Contains("Next scene: gameplay", Play.Log);
+        Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
+        Assert.False(Game.manager.hasStarted);
+        Play.Do("click MainUI.GoToMenu 0");
+        Assert.Contains("[Analytics] scenes {opened=loading}", Play.Log);
+    }
+
+    [Fact]
+    public void ReplayAfterTwoStationsAsksForARatingFirst()
+    {
+        Play.ToFirstFight((Parameters.checkpointLevel, 2 * Parameters.checkpointSaveMultiplier));
+        Play.Hunt();
+        Play.WalkToNextLevel();
+        Play.Do("click MainUI.ForceGameover", "wait 3", "click MainUI.Restart", "wait 0.1");
+        Assert.Equal("gift", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AShotStopsAtTheFirstTargetWithinRange()
+    {
+        Play.Start("gameplay");
+        Play.Do("click MainUI.StartGame", "wait 0.2", "swipe up", "swipe up", "swipe up", "wait 1", "key Escape");
+        Play.WalkToNextLevel();
+        Play.Do("swipe up", "tap", "wait 0.5");
+        Assert.Equal(2, Level.manager.enemyCount);
+        Play.Do("swipe up", "swipe up", "swipe up", "swipe up", "tap", "wait 0.5");
+        Assert.Equal(1, Level.manager.enemyCount);
+        Assert.Equal(Level.manager.firstTilePosition.z + 9, Ask.Nearest("Target").position.z);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void TheGatesStayShutUntilTheLastEnemyFalls()
+    {
+        Play.ToFirstFight();
+        Assert.Equal(2, Level.manager.enemyCount);
+        Play.Hunt(leave: 1);
+        Play.Do("wait 1");
+        Assert.True(Level.manager.levelGate.GetChild(2).gameObject.activeSelf);
+        Assert.DoesNotContain(Level.manager.lastTile[0].position, Level.manager.freeTiles);
+        Play.Hunt();
+        Play.Do("wait 1");
+        Assert.False(Level.manager.levelGate.GetChild(2).gameObject.activeSelf);
+        Assert.Contains(Level.manager.lastTile[0].position, Level.manager.freeTiles);
+    }
 }

@@ -66,10 +66,28 @@ static class Play
         Do("wait 2.5");
     }
 
-    /// <summary>Steps into line with the nearest target of that tag and shoots until none is left.</summary>
-    public static void Hunt(string tag = "Enemy")
+    /// <summary>Starts a veteran's match and walks through the station to the first fight.</summary>
+    public static void ToFirstFight(params (string, object)[] save)
     {
-        for (int i = 0; i < 60 && Level.manager.targetList.Any(t => t != null && t.tag == tag) && Character.controller.lifeCount > 0; i++)
+        Start("gameplay", Veteran.Concat(save).ToArray());
+        Do("click MainUI.StartGame", "wait 0.2");
+        WalkToNextLevel();
+    }
+
+    /// <summary>Stands still until the enemies have shot the hero down, walking on when none is left.</summary>
+    public static void StandUntilShotDown()
+    {
+        for (int i = 0; i < 240 && Character.controller.lifeCount > 0; i++)
+        {
+            if (Level.manager.enemyCount > 0) Do("wait 0.5");
+            else WalkToNextLevel();
+        }
+    }
+
+    /// <summary>Steps into line with the nearest target of that tag and shoots until only leave are left.</summary>
+    public static void Hunt(string tag = "Enemy", int leave = 0)
+    {
+        for (int i = 0; i < 60 && Level.manager.targetList.Count(t => t != null && t.tag == tag) > leave && Character.controller.lifeCount > 0; i++)
         {
             Vector3 me = Character.controller.currentPlayerTile;
             Transform enemy = Level.manager.targetList.Where(t => t != null && t.tag == tag)
@@ -81,5 +99,17 @@ static class Play
             else if (dx != 0 && i % 3 != 2) Do(dx > 0 ? "swipe right" : "swipe left");
             else Do(dz > 0 ? "swipe up" : "swipe down");
         }
+    }
+}
+
+static class Ask
+{
+    public static bool Active(GameObject go) { return Engine.IsActive(go); }
+
+    public static Transform Nearest(string tag)
+    {
+        Vector3 me = Character.controller.currentPlayerTile;
+        return Level.manager.targetList.Where(t => t != null && t.tag == tag)
+            .OrderBy(t => Mathf.Abs(t.position.x - me.x) + Mathf.Abs(t.position.z - me.z)).FirstOrDefault();
     }
 }
