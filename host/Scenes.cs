@@ -294,7 +294,7 @@ public static class Scenes
     {
         SpawnObjects enemy = SpawnObjects.enemy;
         var layoutA = new[] { (enemy, 0, 7), (enemy, -2, 10), (SpawnObjects.box, 2, 5), (SpawnObjects.civilian, -1, 3) };
-        var layoutB = new[] { (enemy, 1, 8), (enemy, -1, 10), (SpawnObjects.tnt, -1, 6), (SpawnObjects.toilet, 2, 9), (SpawnObjects.cactus, -2, 4) };
+        var layoutB = new[] { (enemy, 1, 8), (enemy, -1, 10), (SpawnObjects.civilian, 1, 3), (SpawnObjects.tnt, -1, 6), (SpawnObjects.toilet, 2, 9), (SpawnObjects.cactus, -2, 4) };
         Transform[] Theme(string theme, string next, params (SpawnObjects, int, int)[] extra)
         {
             return new[] { Module(theme + "A", next, false, false, Poster, Join(layoutA, extra)), Module(theme + "B", next, false, false, layoutB) };

@@ -74,6 +74,14 @@ static class Play
         WalkToNextLevel();
     }
 
+    /// <summary>A shot-down hero watches the revive video and gets up.</summary>
+    public static void GetUpOnce()
+    {
+        if (Character.controller.lifeCount > 0) return;
+        Do("wait 1.2", "click btBigReviveVideo.ShowVideo", "wait 0.1", "click MainUI.Continue", "wait 0.5");
+        Hunt();
+    }
+
     /// <summary>Stands still until the enemies have shot the hero down, walking on when none is left.</summary>
     public static void StandUntilShotDown()
     {
@@ -87,15 +95,20 @@ static class Play
     /// <summary>Steps into line with the nearest target of that tag and shoots until only leave are left.</summary>
     public static void Hunt(string tag = "Enemy", int leave = 0)
     {
-        for (int i = 0; i < 60 && Level.manager.targetList.Count(t => t != null && t.tag == tag) > leave && Character.controller.lifeCount > 0; i++)
+        Hunt(t => t.tag == tag, leave);
+    }
+
+    public static void Hunt(Func<Transform, bool> wanted, int leave = 0)
+    {
+        for (int i = 0; i < 60 && Level.manager.targetList.Count(t => t != null && wanted(t)) > leave && Character.controller.lifeCount > 0; i++)
         {
             Vector3 me = Character.controller.currentPlayerTile;
-            Transform enemy = Level.manager.targetList.Where(t => t != null && t.tag == tag)
+            Transform enemy = Level.manager.targetList.Where(t => t != null && wanted(t))
                 .OrderBy(t => Mathf.Abs(t.position.x - me.x) + Mathf.Abs(t.position.z - me.z)).FirstOrDefault();
-            if (enemy == null) { Do("wait 0.5"); continue; }
             float dx = enemy.position.x - me.x, dz = enemy.position.z - me.z;
-            if (dx == 0 && Mathf.Abs(dz) <= 4) Do(dz > 0 ? "hold up" : "hold down");
-            else if (dz == 0 && Mathf.Abs(dx) <= 3) Do(dx > 0 ? "hold right" : "hold left");
+            int range = Character.controller.weaponRange;
+            if (dx == 0 && Mathf.Abs(dz) <= range) Do(dz > 0 ? "hold up" : "hold down");
+            else if (dz == 0 && Mathf.Abs(dx) <= range) Do(dx > 0 ? "hold right" : "hold left");
             else if (dx != 0 && i % 3 != 2) Do(dx > 0 ? "swipe right" : "swipe left");
             else Do(dz > 0 ? "swipe up" : "swipe down");
         }
