@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Heyzap;
 using UnityEngine;
 using Xunit;
@@ -29,12 +32,12 @@ static class Play
 
     public static void Start(string scene, params (string key, object value)[] save)
     {
+        Engine.UnloadScene();
         log = new StringWriter();
         Engine.Output = log;
         Engine.UsePrefsFile(null);
         Engine.Seed(7);
-        HZIncentivizedAd.served = true;
-        HZIncentivizedAd.skip = false;
+        FreshLaunch();
         HZIncentivizedAd.Fetch();
         foreach (var (key, value) in save)
         {
@@ -45,6 +48,32 @@ static class Play
         Scenes.Register();
         Engine.LoadScene(scene);
         Engine.Step(Commands.FrameTime);
+    }
+
+    static Dictionary<FieldInfo, object> launchStatics;
+
+    /// <summary>
+    /// Puts the statics of the game and its plug-ins back to what a new launch of the app has
+    /// (copies of the values found before the first test ran), so that no test depends on another.
+    /// </summary>
+    static void FreshLaunch()
+    {
+        if (launchStatics == null)
+        {
+            launchStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Game).Assembly.GetTypes())
+                if (!t.Name.Contains('<') && !t.IsGenericTypeDefinition)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly) launchStatics[f] = Copy(f.GetValue(null));
+        }
+        foreach (var field in launchStatics) field.Key.SetValue(null, Copy(field.Value));
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 
     public static void Do(params string[] commands)

@@ -29,6 +29,9 @@ namespace UnityEngine
         /// <summary>Unloads the current scene and builds this one at once.</summary>
         public static void LoadScene(string name) { Runtime.Build(name); }
 
+        /// <summary>Closes the current scene, as quitting the app does.</summary>
+        public static void UnloadScene() { Runtime.Quit(); }
+
         /// <summary>Keeps a hierarchy out of the scene, as a prefab asset for Instantiate.</summary>
         public static void MakePrefab(GameObject go) { Runtime.MakePrefab(go); }
 

@@ -331,13 +331,24 @@ namespace UnityEngine
             pendingScene = name;
         }
 
-        internal static void Build(string name)
+        internal static void Unload()
         {
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null && !go.isDestroyed) DestroyNow(go);
             routines.Clear();
             invocations.Clear();
             pendingDestroy.Clear();
+        }
+
+        internal static void Quit()
+        {
+            Unload();
+            later.Clear();
+        }
+
+        internal static void Build(string name)
+        {
+            Unload();
             activeScene = name;
             suspended++;
             try { builders[name](); }
