@@ -12,7 +12,7 @@ public class MatchTests
         Play.Start("loading");
         Text text = Engine.FindAll<Text>()[0];
         List<string> shown = new List<string>();
-        for (int frame = 0; frame < 7.4f * 60; frame++)
+        for (int frame = 1; frame < 7.4f * 60; frame++)
         {
             Engine.Step(Commands.FrameTime);
             if (!shown.Contains(text.text)) shown.Add(text.text);

@@ -46,6 +46,10 @@ static class Play
         }
         exceptions = Engine.Exceptions;
         Scenes.Register();
+        // The app always opens on the loading screen, which sets the language up.
+        Engine.LoadScene("loading");
+        Engine.Step(Commands.FrameTime);
+        if (scene == "loading") return;
         Engine.LoadScene(scene);
         Engine.Step(Commands.FrameTime);
     }
