@@ -85,8 +85,12 @@ public class MatchTests
         Play.Hunt();
         Play.WalkToNextLevel();
         Assert.Contains("NEW TUTORIAL: tutorial3", Play.Log);
+        Vector3 toilet = Ask.Nearest("Toilet").position;
         Play.Hunt("Toilet");
         Assert.True(MainUI.manager.windowTutorial01.activeSelf);
+        Transform seated = Ask.Nearest("Civilian");
+        Assert.Equal(toilet, seated.position);
+        Assert.True(seated.GetComponent<Civilian>().onToilet);
         Play.WalkToNextLevel();
         Assert.Contains("LEVEL: 1", Play.Log);
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
