@@ -44,7 +44,12 @@ namespace Heyzap
         static bool ready;
         static AdDisplayListener listener;
 
-        public static void Fetch() { ready = served; }
+        public static void Fetch()
+        {
+            ready = served;
+            Debug.Log("[Ads] rewarded video " + (served ? "fetched" : "not served"));
+        }
+
         public static bool IsAvailable() { return ready && served; }
         public static void SetDisplayListener(AdDisplayListener adListener) { listener = adListener; }
 
