@@ -156,8 +156,13 @@ public class EconomyTests
         Play.Do("click IAPmanager.Purchase weapon_pack02", "wait 0.1");
         Assert.Contains("OnPurchaseFailed", Play.Log);
         Assert.Equal(0, PlayerPrefs.GetInt("w24"));
+        int purchased = 0;
+        GameEvents.PurchaseEvents count = () => purchased++;
+        GameEvents.productPurchased += count;
         AppStore.Approve("weapon_pack02");
         Play.Do("click IAPmanager.Purchase weapon_pack02", "wait 0.1");
+        GameEvents.productPurchased -= count;
+        Assert.Equal(1, purchased);
         Assert.Contains("Weapon Pack purchased: weapon_pack02", Play.Log);
         Assert.Equal(new[] { 5, 5, 5, 5, 5, 5 }, Enumerable.Range(0, 6).Select(i => PlayerPrefs.GetInt("w2" + i)));
         Assert.Equal(2, PlayerPrefs.GetInt("cw"));

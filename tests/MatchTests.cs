@@ -203,6 +203,7 @@ public class MatchTests
         Assert.StartsWith("The Sheriff killed", Stats.manager.statsNote.text);
         Assert.Equal(kills, PlayerPrefs.GetInt("ltBandits"));
         Assert.Equal(Stats.manager.completedLevels * Parameters.standardSaveMultiplier, PlayerPrefs.GetInt(Parameters.bestLevel));
+        Assert.Equal(Stats.manager.completedLevels, Social.scores[Leaderboards.levels]);
         Play.NoExceptions();
     }
 
