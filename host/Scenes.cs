@@ -447,10 +447,8 @@ public static class Scenes
     /// <summary>Character select ("firstChar" and the character shop): random + 32 slots.</summary>
     static void Characters()
     {
-        Transform canvas = Obj("Canvas").transform;
-        Obj("LogScene").AddComponent<LogScene>();
+        Transform canvas = ShopScene();
         Add<Audio>("Audio");
-        Add<IAPmanager>("IAPmanager");
         GameObject grid = Obj("grid", canvas);
         for (int i = 0; i <= 32; i++) Obj("check", Obj(i.ToString(), grid), active: false);
         GameObject models = Obj("characterModels", canvas);
@@ -467,6 +465,15 @@ public static class Scenes
         Add<BackScene>("BackScene");
     }
 
+    /// <summary>What every shop scene opens with: the canvas, the scene log and the store.</summary>
+    static Transform ShopScene()
+    {
+        Transform canvas = Obj("Canvas").transform;
+        Obj("LogScene").AddComponent<LogScene>();
+        Add<IAPmanager>("IAPmanager");
+        return canvas;
+    }
+
     /// <summary>The shop wallet: a text child, an animation and a sound.</summary>
     static void ShopBank(Transform canvas)
     {
@@ -479,9 +486,7 @@ public static class Scenes
 
     static void WeaponsShop()
     {
-        Transform canvas = Obj("Canvas").transform;
-        Obj("LogScene").AddComponent<LogScene>();
-        Add<IAPmanager>("IAPmanager");
+        Transform canvas = ShopScene();
         ShopBank(canvas);
         GameObject meshes = Obj("weaponMeshes", canvas);
         for (int g = 0; g < 4; g++)
@@ -512,9 +517,7 @@ public static class Scenes
 
     static void DealsShop()
     {
-        Transform canvas = Obj("Canvas").transform;
-        Obj("LogScene").AddComponent<LogScene>();
-        Add<IAPmanager>("IAPmanager");
+        Transform canvas = ShopScene();
         GameObject offers = Obj("Deals", canvas);
         int[] products = { Parameters.names.Length, 6, 6, 6, 4 };
         for (int t = 0; t < products.Length; t++)
@@ -528,8 +531,7 @@ public static class Scenes
 
     static void Bundles()
     {
-        Obj("LogScene").AddComponent<LogScene>();
-        Add<IAPmanager>("IAPmanager");
+        ShopScene();
         Add<BackScene>("BackScene").sceneName = "weapons";
     }
 
