@@ -20,7 +20,7 @@ public class HostTests
         int start = readme.IndexOf("```text", readme.IndexOf("## Example session")) + 7;
         string session = readme.Substring(start, readme.IndexOf("```", start) - start).Trim();
         string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
-        ProcessStartInfo info = new ProcessStartInfo("dotnet", typeof(Commands).Assembly.Location + " --prefs " + prefs)
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", typeof(Commands).Assembly.Location + " --prefs " + prefs + " --seed 1")
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true
@@ -31,6 +31,7 @@ public class HostTests
         string output = host.StandardOutput.ReadToEnd();
         Assert.True(host.WaitForExit(60000));
         Assert.Contains("[screen] Loading...", output);
+        Assert.Contains("Got initial money", output);
         Assert.Contains("Player attacked enemy", output);
         Assert.Contains("GAME OVER!", output);
         Assert.Contains("statsNote: The Sheriff killed <color=#FF4C4CFF>a bandit</color>", output);

@@ -355,6 +355,7 @@ namespace UnityEngine
             finally { suspended--; }
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null) Refresh(go);
+            StartAll();
         }
 
         internal static void Frame(float deltaTime)
@@ -362,19 +363,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime * Time.timeScale;
             now += Time.deltaTime;
-
-            bool startedAny = true;
-            while (startedAny)
-            {
-                startedAny = false;
-                foreach (MonoBehaviour mb in Behaviours())
-                {
-                    if (mb.started || !mb.enabled || !mb.awoken || mb.isDestroyed || !mb.go.activeInHierarchy) continue;
-                    mb.started = true;
-                    startedAny = true;
-                    Call(mb, "Start");
-                }
-            }
+            StartAll();
 
             foreach (MonoBehaviour mb in Behaviours())
                 if (mb.started && mb.enabled && !mb.isDestroyed && mb.go.activeInHierarchy) Call(mb, "Update");
@@ -416,6 +405,23 @@ namespace UnityEngine
                 Build(name);
             }
             PlayerPrefs.Flush();
+        }
+
+        // Start, before the object's first Update; a loaded scene runs it before anything else acts.
+        static void StartAll()
+        {
+            bool startedAny = true;
+            while (startedAny)
+            {
+                startedAny = false;
+                foreach (MonoBehaviour mb in Behaviours())
+                {
+                    if (mb.started || !mb.enabled || !mb.awoken || mb.isDestroyed || !mb.go.activeInHierarchy) continue;
+                    mb.started = true;
+                    startedAny = true;
+                    Call(mb, "Start");
+                }
+            }
         }
 
         static List<MonoBehaviour> Behaviours()
