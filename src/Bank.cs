@@ -17,8 +17,7 @@ public class Bank : MonoBehaviour
     }
     void Start()
     {
-        // The display starts from this fixed value, not from the saved balance.
-        bankBalance = 888888;
+        bankBalance = PlayerPrefs.GetInt(Parameters.bankBalance) / Parameters.standardSaveMultiplier;
 
         moneyCounter.text = "$" + bankBalance;
     }

@@ -705,7 +705,7 @@ public class IAPmanager : MonoBehaviour, IStoreListener
     }
 
     public static bool isCharacterPromo(int selectedCharacter) {
-        if (selectedCharacter == 2 && PlayerPrefs.GetInt("w20") == 5) {
+        if (selectedCharacter == 1 && PlayerPrefs.GetInt("w20") == 5) {
             return true;
         } else if (selectedCharacter == 3 && PlayerPrefs.GetInt("w21") == 5) {
             return true;

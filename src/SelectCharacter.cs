@@ -81,9 +81,8 @@ public class SelectCharacter : MonoBehaviour
 
         transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
 
-        // characterChecks[k] pairs with child k+1, while charLockName[k] is read for child k, so
-        // the two indices are offset by one.
-        for (int k = 1; k < transform.childCount; k++)
+        // characterChecks[k] and charLockName[k] both belong to character k, on child k+1.
+        for (int k = 0; k < characterChecks.Count; k++)
         {
             if (PlayerPrefs.GetInt(Parameters.charLockName[k]) == 1)
             {

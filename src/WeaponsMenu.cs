@@ -309,7 +309,7 @@ public void Bundles()
 		// The stored balance is scaled by standardSaveMultiplier; dividing gives the spendable
 		// amount. The check is strict, so a balance equal to the price cannot buy.
 		int balance = PlayerPrefs.GetInt(Parameters.bankBalance) / Parameters.standardSaveMultiplier;
-		if (balance > weaponCurrencyPrice)
+		if (balance >= weaponCurrencyPrice)
 		{
 			Bank.manager.SpendMoney(weaponCurrencyPrice);
 			PlayerPrefs.SetInt("w" + weaponType + weaponModel.ToString(), 5);
@@ -330,7 +330,7 @@ public void Bundles()
 		public void PurchaseUpgradeCurrency()
 	{
 		int balance = PlayerPrefs.GetInt(Parameters.bankBalance) / Parameters.standardSaveMultiplier;
-		if (balance > upgradeCurrencyPrice)
+		if (balance >= upgradeCurrencyPrice)
 		{
 			Bank.manager.SpendMoney(upgradeCurrencyPrice);
 			// Same ownership convention as weapons, keyed "u" + upgradeNumber.

@@ -49,38 +49,45 @@ public class MenuTests
         Play.Do("click SelectCharacter.SelectThis 4");
         Assert.Equal("500", SelectCharacter.manager.characterGoldPrice.text);
         Assert.Equal("promo_char05", IAPmanager.characterToPurchase);
+        // w20 comes with character 1, so it makes character 1 the promo, not character 2.
+        PlayerPrefs.SetInt("w20", 5);
+        Play.Do("click SelectCharacter.SelectThis 1");
+        Assert.Equal("promo_char02", IAPmanager.characterToPurchase);
+        Play.Do("click SelectCharacter.SelectThis 2");
+        Assert.Equal("char03", IAPmanager.characterToPurchase);
     }
 
     [Fact]
     public void BuyingACharacterWithGoldUnlocksItAndTheWalletGoesDown()
     {
-        Play.Start("characters", Veteran(Balance(1500)));
+        Play.Start("characters", Veteran(Balance(1500), ("char01", 1)));
+        Assert.True(Ask.Active(SelectCharacter.manager.characterChecks[0]));
         Play.Do("click SelectCharacter.SelectThis 4", "click PurchaseChar.Purchase");
         Assert.Equal(0, PlayerPrefs.GetInt("char05"));
-        Assert.Equal("$888888", Text("money"));
+        Assert.Equal("$1500", Text("money"));
         Play.Do("click SelectCharacter.SelectThis 3", "click PurchaseChar.Purchase");
         Assert.Equal(1, PlayerPrefs.GetInt("char04"));
         Assert.Equal(5, PlayerPrefs.GetInt("w21"));
         Assert.Equal(500 * Parameters.standardSaveMultiplier, PlayerPrefs.GetInt(Parameters.bankBalance));
-        Assert.Equal("$887888", Text("money"));
+        Assert.Equal("$500", Text("money"));
         Assert.True(Ask.Active(SelectCharacter.manager.startButton));
         Assert.True(Ask.Active(SelectCharacter.manager.characterChecks[3]));
         Play.NoExceptions();
     }
 
     [Fact]
-    public void TheWeaponsShopSellsAboveThePriceAndEquipsWhatIsOwned()
+    public void TheWeaponsShopSellsAtThePriceAndEquipsWhatIsOwned()
     {
-        Play.Start("weapons", Veteran(Balance(1500)));
+        Play.Start("weapons", Veteran(Balance(1499)));
         Play.Do("click WeaponsMenu.ChangePage 1", "click WeaponsMenu.ChooseWeaponModel 0");
         Assert.Equal("1500", Text("weaponCurrencyPriceField"));
         Assert.Equal("3", Text("rangeMeter"));
         Play.Do("click WeaponsMenu.PurchaseWeaponCurrency");
         Assert.Equal(0, PlayerPrefs.GetInt("w10"));
-        PlayerPrefs.SetInt(Parameters.bankBalance, 1501 * Parameters.standardSaveMultiplier);
+        PlayerPrefs.SetInt(Parameters.bankBalance, 1500 * Parameters.standardSaveMultiplier);
         Play.Do("click WeaponsMenu.PurchaseWeaponCurrency", "click WeaponsMenu.ChooseUpgrade 2");
         Assert.Equal(5, PlayerPrefs.GetInt("w10"));
-        Assert.Equal(1 * Parameters.standardSaveMultiplier, PlayerPrefs.GetInt(Parameters.bankBalance));
+        Assert.Equal(0, PlayerPrefs.GetInt(Parameters.bankBalance));
         Assert.Equal("3+1", Text("rangeMeter"));
         Play.Do("click WeaponsMenu.Equip", "wait 0.1");
         Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
