@@ -249,8 +249,7 @@ public class Civilian : MonoBehaviour
 
             if (!female)
             {
-                // The head takes the hat pick, not hNumberPick.
-                headMat = op.clothMaterial[hatNumberPick];
+                headMat = op.clothMaterial[hNumberPick];
                 hatMat = op.clothMaterial[hatNumberPick];
                 bodyMat = op.clothMaterial[bNumberPick];
 
@@ -602,7 +601,7 @@ public class Civilian : MonoBehaviour
 
             // calmForever lasts only while the level count stays the one saved in CalmDown; on a
             // later level it is cleared and panic can return.
-            if (Level.manager.levelCount == lastLevel)
+            if (Level.manager.levelCount != lastLevel)
             {
                 calmForever = false;
             }

@@ -244,7 +244,6 @@ public class Game : MonoBehaviour {
         // The revive offer is made only once per match. Later deaths go straight to GameOver,
         // unless the offer window is still open.
         if(!hadSecondChance){
-            isShowingSecondChance = true;
 			// The offer needs either enough balance for Parameters.reviveCost or a rewarded video
 			// ready; with neither, the match ends at once.
 			if(Stats.manager.totalBankBalance >= Parameters.reviveCost || HZIncentivizedAd.IsAvailable()){
@@ -263,6 +262,7 @@ public class Game : MonoBehaviour {
 
 				// Shows the Second Chance window 
 				secondChance.SetActive(true);
+				isShowingSecondChance = true;
 
 				// This is set once the window is shown, so a decline still uses up the single
 				// offer.

@@ -305,10 +305,15 @@ public class MainUI : MonoBehaviour {
 
     public void ShowLeaderboards()
     {
-        // Unlike achievements, this only ever sets the flag to true and never clears it.
+        // The cached flag is refreshed from the plugin because the session may have ended since
+        // the last sign-in.
         if (PlayGamesPlatform.Instance.IsAuthenticated())
         {
             isAuthenticated = true;
+        }
+        else
+        {
+            isAuthenticated = false;
         }
 
         if (isAuthenticated)

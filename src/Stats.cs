@@ -280,9 +280,9 @@ public class Stats : MonoBehaviour
             
         else
         {
-            // With no completed levels, initialLifeCount decides the title. Zero or less reads as
+            // With no completed levels, the lives left decide the title. Zero or less reads as
             // killed, anything higher as gave up.
-            if (character.initialLifeCount <= 0)
+            if (character.lifeCount <= 0)
             {
                 levelTitle.text = LanguageDictionary.GetTranslation ("JUST ARRIVED AND GOT KILLED!");
             }

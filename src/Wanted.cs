@@ -128,6 +128,7 @@ public class Wanted : MonoBehaviour
         //Personalization
         bodyNumber = Random.Range(0, bodyColor.Length);
         hatNumber = UnityEngine.Random.Range(0, hatColor.Length);
+        hasHat = Random.Range(0, 2);
 
         PlayerPrefs.SetInt("wtdFn", firstNameNumber);
         PlayerPrefs.SetInt("wtdLn", lastNameNumber);
@@ -135,7 +136,6 @@ public class Wanted : MonoBehaviour
         PlayerPrefs.SetInt("wtdBty", bountyNumber);
         PlayerPrefs.SetInt("wtdBdy", bodyNumber);
         PlayerPrefs.SetInt("wtdHat", hatNumber);
-        // hasHat is never set in this method, so whatever value it already holds is saved.
         PlayerPrefs.SetInt("wtdHHat", hasHat);
         PlayerPrefs.SetInt("wanted", 1);
 

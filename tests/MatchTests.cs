@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -186,6 +188,22 @@ public class MatchTests
         Play.Do("wait 1.2");
         Assert.False(Ask.Active(Game.manager.secondChance));
         Assert.True(Game.manager.isOver);
+        Play.Do("wait 3", "key Escape", "wait 0.1");
+        Assert.Contains("Next scene: gameplay", Play.Log);
+        Assert.False(Game.manager.hasStarted);
+    }
+
+    [Fact]
+    public void KilledBeforeTheFirstLevelTheResultsSayJustArrivedAndGotKilled()
+    {
+        Play.Start("gameplay", Play.Veteran);
+        Play.Do("ads off", "click MainUI.StartGame", "wait 0.2");
+        // What a bear trap does to a hero on foot.
+        Character.controller.TakeDamage(4);
+        Play.Do("wait 4");
+        Assert.Equal(0, Stats.manager.completedLevels);
+        Assert.Equal("JUST ARRIVED AND GOT KILLED!", Stats.manager.levelTitle.text);
+        Play.NoExceptions();
     }
 
     [Fact]
@@ -211,7 +229,9 @@ public class MatchTests
     public void ReplayAfterAnEarlyMatchPlaysAgainAndTheMenuButtonGoesToTheFirstScene()
     {
         Play.Start("gameplay", Play.Veteran);
-        Play.Do("click MainUI.StartGame", "click MainUI.ForceGameover", "wait 3", "key Escape");
+        Play.Do("click MainUI.StartGame", "click MainUI.ForceGameover", "wait 3");
+        Assert.Equal("JUST ARRIVED AND GAVE UP!", Stats.manager.levelTitle.text);
+        Play.Do("key Escape");
         Assert.Contains("Next scene: gameplay", Play.Log);
         Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
         Assert.False(Game.manager.hasStarted);
@@ -256,5 +276,28 @@ public class MatchTests
         Play.Do("wait 1");
         Assert.False(Level.manager.levelGate.GetChild(2).gameObject.activeSelf);
         Assert.Contains(Level.manager.lastTile[0].position, Level.manager.freeTiles);
+    }
+
+    [Fact]
+    public void ACivilianCalmedWhenTheLevelIsClearedStaysCalmAtTheNextShotOnThatLevel()
+    {
+        Play.ToFirstFight();
+        Civilian[] calmed = { };
+        for (int i = 0; i < 8 && calmed.Length == 0; i++)
+        {
+            if (i > 0) Play.WalkToNextLevel();
+            Play.Hunt();
+            Play.GetUpOnce();
+            Play.Do("wait 1");
+            calmed = Level.manager.civilians.Where(c => c != null && Field(c, "calmForever")).ToArray();
+        }
+        Assert.NotEmpty(calmed);
+        Play.Do("tap", "wait 0.5");
+        Assert.All(calmed, c => Assert.False(Field(c, "desperate")));
+    }
+
+    static bool Field(Civilian civilian, string name)
+    {
+        return (bool)typeof(Civilian).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(civilian);
     }
 }

@@ -133,17 +133,25 @@ static class Play
 
     public static void Hunt(Func<Transform, bool> wanted, int leave = 0)
     {
+        Vector3? last = null;
         for (int i = 0; i < 60 && Level.manager.targetList.Count(t => t != null && wanted(t)) > leave && Character.controller.lifeCount > 0; i++)
         {
             Vector3 me = Character.controller.currentPlayerTile;
+            // A tile in the way of the last step forward: step aside.
+            bool stuck = last.Equals(me);
+            last = null;
             Transform enemy = Level.manager.targetList.Where(t => t != null && wanted(t))
                 .OrderBy(t => Mathf.Abs(t.position.x - me.x) + Mathf.Abs(t.position.z - me.z)).FirstOrDefault();
             float dx = enemy.position.x - me.x, dz = enemy.position.z - me.z;
             int range = Character.controller.weaponRange;
             if (dx == 0 && Mathf.Abs(dz) <= range) Do(dz > 0 ? "hold up" : "hold down");
             else if (dz == 0 && Mathf.Abs(dx) <= range) Do(dx > 0 ? "hold right" : "hold left");
-            else if (dx != 0 && i % 3 != 2) Do(dx > 0 ? "swipe right" : "swipe left");
-            else Do(dz > 0 ? "swipe up" : "swipe down");
+            else if ((dx != 0 && i % 3 != 2) || stuck) Do(dx > 0 || (dx == 0 && i % 2 == 0) ? "swipe right" : "swipe left");
+            else
+            {
+                last = me;
+                Do(dz > 0 ? "swipe up" : "swipe down");
+            }
         }
     }
 }
