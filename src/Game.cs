@@ -188,8 +188,9 @@ public class Game : MonoBehaviour {
 		panelChest.SetActive(false);
         panelPurchase.SetActive(false);
 
-		// Without enemies or after giving up, play resumes after a 0.2 s delay with no countdown.
-		// The delay keeps the same tap from also acting in the game.
+		// Without enemies, play resumes after a 0.2 s delay with no countdown. The delay keeps the
+		// same tap from also acting in the game. Giving up closes the pause window the same way,
+		// but the match it ends stays paused.
 		int restoreSeconds = 3;
 		if(regularPause && !gaveUp){
             // Pop up with countdown
@@ -209,7 +210,7 @@ public class Game : MonoBehaviour {
     }
 
 	void UnPause(){
-		isPaused = false;
+		isPaused = isOver;
 	}
 	
 	/// <summary>

@@ -307,7 +307,7 @@ public void Bundles()
 	public void PurchaseWeaponCurrency()
 	{
 		// The stored balance is scaled by standardSaveMultiplier; dividing gives the spendable
-		// amount. The check is strict, so a balance equal to the price cannot buy.
+		// amount. The balance must cover the price; a balance equal to it buys.
 		int balance = PlayerPrefs.GetInt(Parameters.bankBalance) / Parameters.standardSaveMultiplier;
 		if (balance >= weaponCurrencyPrice)
 		{

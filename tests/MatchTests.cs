@@ -135,12 +135,18 @@ public class MatchTests
     [Fact]
     public void GivingUpEndsTheMatchAsAGiveUp()
     {
-        Play.ToFirstFight();
+        Play.ToFirstFight((Parameters.bankBalance, 2000 * Parameters.standardSaveMultiplier));
         Play.Do("click Game.PauseResume", "click MainUI.ForceGameover", "wait 3");
         Assert.Contains("GAME OVER!", Play.Log);
         Assert.True(Ask.Active(Game.manager.panelGameOver));
         Assert.Equal("GAVE UP ON", Stats.manager.levelTitle.text);
         Assert.Contains("Level 1", Stats.manager.actualLevelText.text);
+        // The ended match stays paused: the enemies hold their fire and no revive is offered.
+        Play.Do("wait 15");
+        Assert.Equal(3, Character.controller.lifeCount);
+        Assert.False(Ask.Active(Game.manager.secondChance));
+        Play.Do("key Escape");
+        Assert.Contains("Next scene: gameplay", Play.Log);
         Play.NoExceptions();
     }
 
