@@ -35,18 +35,18 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             Transform t = Runtime.TransformOf(original);
-            return Runtime.Clone(original, t.position, t.rotation, null, true);
+            return Runtime.Clone(original, t.position, t.rotation, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Runtime.Clone(original, position, rotation, null, true);
+            return Runtime.Clone(original, position, rotation, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             Transform t = Runtime.TransformOf(original);
-            return Runtime.Clone(original, t.localPosition, t.localRotation, parent, false);
+            return Runtime.Clone(original, t.localPosition, t.localRotation, parent);
         }
     }
 

@@ -142,7 +142,7 @@ namespace UnityEngine
             return o is GameObject g ? g.transform : ((Component)o).transform;
         }
 
-        internal static T Clone<T>(T original, Vector3 position, Quaternion rotation, Transform parent, bool world) where T : Object
+        internal static T Clone<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             GameObject source = original is GameObject g ? g : ((Component)(Object)original).go;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -154,17 +154,9 @@ namespace UnityEngine
                 root = CloneTree(source, map, pairs);
                 foreach (Component[] pair in pairs) CopyFields(pair[0], pair[1], map);
                 root.name = source.name + "(Clone)";
-                if (world)
-                {
-                    root.transform.localPosition = position;
-                    root.transform.SetLocalRotation(rotation);
-                }
-                else
-                {
-                    root.transform.SetParent(parent, false);
-                    root.transform.localPosition = position;
-                    root.transform.SetLocalRotation(rotation);
-                }
+                if (parent != null) root.transform.SetParent(parent, false);
+                root.transform.localPosition = position;
+                root.transform.SetLocalRotation(rotation);
             }
             finally { suspended--; }
             Refresh(root);
