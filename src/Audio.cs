@@ -32,11 +32,12 @@ public class Audio : MonoBehaviour {
     {
         if(audioClipName == "saloonTheme")
         {
-            // Each start of the saloon theme resets the listening count and starts another timer.
+            // Each start of the saloon theme resets the listening count and restarts the timer.
             musicTime = 0;
 
             musicPlaying = true;
-            StartCoroutine(MusicTimer());
+            StopCoroutine("MusicTimer");
+            StartCoroutine("MusicTimer");
         }
 
         if (audioClipName == "fart")

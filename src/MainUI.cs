@@ -467,6 +467,8 @@ public class MainUI : MonoBehaviour {
 
 	public void QuitApplication () {
 		Debug.Log ("Closing application...", gameObject);
+		// Killing the process skips the shutdown that writes the saves, so they are written first.
+		PlayerPrefs.Save ();
 		System.Diagnostics.Process.GetCurrentProcess().Kill();
 	}
 
@@ -515,9 +517,9 @@ public class MainUI : MonoBehaviour {
 	}
 		
 	public void Restart () {
-		// An interstitial shows only when the counter is exactly 3; reset to -1 so it shows again
-		// after four more starts.
-		if (adTimer == 3 && AdManager.isInterstitialAvailable()) {
+		// An interstitial shows once the counter has reached 3 and one is loaded; reset to -1 so it
+		// shows again after four more starts.
+		if (adTimer >= 3 && AdManager.isInterstitialAvailable()) {
 			AdManager.ShowInterstitial ();
 			adTimer = -1;
 		}
@@ -739,6 +741,9 @@ public class MainUI : MonoBehaviour {
 		if (defaultNotifications ()) {
 			PlayerPrefs.SetInt ("Notifications", 1);
 			btNotifications.GetChild (1).gameObject.SetActive (false);
+			// The pending reminder is cancelled; Start schedules it again once they are back on.
+			NotificationManager.Cancel (missionNotificationId);
+			PlayerPrefs.SetInt ("MissionNotifications", 0);
 			Debug.Log ("Notifications disabled");
 		} else {
 			PlayerPrefs.SetInt ("Notifications", 0);

@@ -255,14 +255,14 @@ public class Missions : MonoBehaviour
 			activeQuests[2] = Random.Range(0, storedQuests);
 		}
 
-		// Then the three slots are made distinct from each other; with 11 ids and at most 3
-		// excluded these loops always end.
-		while (activeQuests[1] == activeQuests[0])
+		// Then the three slots are made distinct from each other, still apart from the previous
+		// set; with 11 ids and at most 5 excluded these loops always end.
+		while (activeQuests[1] == activeQuests[0] || activeQuests[1] == PlayerPrefs.GetInt("fQ") || activeQuests[1] == PlayerPrefs.GetInt("sQ") || activeQuests[1] == PlayerPrefs.GetInt("tQ"))
 		{
 			activeQuests[1] = Random.Range(0, storedQuests);
 		}
 
-		while (activeQuests[2] == activeQuests[0] || activeQuests[2] == activeQuests[1])
+		while (activeQuests[2] == activeQuests[0] || activeQuests[2] == activeQuests[1] || activeQuests[2] == PlayerPrefs.GetInt("fQ") || activeQuests[2] == PlayerPrefs.GetInt("sQ") || activeQuests[2] == PlayerPrefs.GetInt("tQ"))
 		{
 			activeQuests[2] = Random.Range(0, storedQuests);
 		}

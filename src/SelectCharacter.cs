@@ -134,11 +134,11 @@ public class SelectCharacter : MonoBehaviour
                 }
             }
 
-            // directionChosen and direction are never reset after a swipe fires, so the page
-            // change repeats each frame while one finger is down; the 0.2 s lock in ChangePage
-            // throttles that.
+            // A finished swipe turns the page once; a later touch below the swipe area must not
+            // turn it again.
             if (directionChosen && Mathf.Abs(direction.x) > swipeDistance)
             {
+                directionChosen = false;
                 if (direction.x > 0)
                 {
                     ChangePage(false);

@@ -407,7 +407,7 @@ public class Stats : MonoBehaviour
         }
         else if (value < 0)
         {
-            expenses = value * -1;
+            expenses += value * -1;
             // The value is negated before conversion, so the unsigned conversion gets a positive
             // number and does not throw.
             currencySinkAmount += System.Convert.ToUInt32(value * -1);

@@ -214,7 +214,7 @@ public class Wanted : MonoBehaviour
         Audio.manager.Play("paperRip");
         wantedBounty.text = LanguageDictionary.GetTranslation("Dead");
         //Envia ao Analytics que um procurado foi morto.
-        if (firstNameNumber <= 6) //Primeiros 7 são padrões, depois começam os randomizados
+        if (firstNameNumber <= 7) //Primeiros 8 são padrões, depois começam os randomizados
         {
             string characterName = firstNames[firstNameNumber];
             string eventName = "wanted_killed";

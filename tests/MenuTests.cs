@@ -37,6 +37,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASwipeTurnsOnePageAndATouchBelowTurnsNone()
+    {
+        Play.Start("characters", Veteran());
+        Play.Do("swipe left");
+        Assert.Equal("Page 2", SelectCharacter.manager.pageNumber.text);
+        // A finger on the start button, held for a second.
+        Engine.SetTouch(new Vector2(540, 300), TouchPhase.Began);
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Engine.Step(Commands.FrameTime);
+            Engine.SetTouch(new Vector2(540, 300), TouchPhase.Stationary);
+        }
+        Engine.SetTouch(new Vector2(540, 300), TouchPhase.Ended);
+        Play.Do("wait 0.1");
+        Assert.Equal("Page 2", SelectCharacter.manager.pageNumber.text);
+    }
+
+    [Fact]
     public void ALockedCharacterShowsItsPricesInsteadOfTheStartButton()
     {
         Play.Start("characters", Veteran());
@@ -173,6 +191,11 @@ public class MenuTests
         Play.Start("gameplay", Veteran());
         Assert.Contains(NotificationManager.scheduled, n => n.Id == 1 && n.Title == "New weekly mission!");
         Assert.Equal(1, PlayerPrefs.GetInt("MissionNotifications"));
+        // Switched off, the pending reminder is cancelled; switched on again, it comes back.
+        Play.Do("click MainUI.SwitchNotifications");
+        Assert.Empty(NotificationManager.scheduled);
+        Play.Do("click MainUI.SwitchNotifications", "click MainUI.GoToMenu 1", "wait 0.1");
+        Assert.Contains(NotificationManager.scheduled, n => n.Id == 1);
         NotificationManager.scheduled.Clear();
         Play.Do("click MainUI.GoToMenu 1", "wait 0.1");
         Assert.Empty(NotificationManager.scheduled);

@@ -136,6 +136,8 @@ static class Play
         Vector3? last = null;
         for (int i = 0; i < 60 && Level.manager.targetList.Count(t => t != null && wanted(t)) > leave && Character.controller.lifeCount > 0; i++)
         {
+            // A wanted poster stepped on opens the papers; the player closes them to go on.
+            if (Game.manager.isPaused && !Game.manager.isOver) Do("click Game.PauseResume", "wait 3.1");
             Vector3 me = Character.controller.currentPlayerTile;
             // A tile in the way of the last step forward: step aside.
             bool stuck = last.Equals(me);

@@ -53,6 +53,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) { ints.Remove(key); strings[key] = value; dirty = true; }
         public static bool HasKey(string key) { return ints.ContainsKey(key) || strings.ContainsKey(key); }
         public static void DeleteAll() { ints.Clear(); strings.Clear(); dirty = true; }
+        public static void Save() { Flush(); }
 
         internal static IEnumerable<KeyValuePair<string, string>> All()
         {
