@@ -245,7 +245,7 @@ public class Character : MonoBehaviour {
         head = newMesh.GetChild(0).GetChild(0);
         // The hat is expected as child 0 of the head bone, and hatPosition keeps its rest pose so
         // GetHat can restore it.
-        if (head.GetChild(0) == null) {
+        if (head.childCount == 0) {
             GameObject emptyTransform = new GameObject();
             emptyTransform.transform.parent = head;
         }
@@ -526,7 +526,7 @@ public class Character : MonoBehaviour {
             if (!Game.manager.isPaused) {
                 Touch myTouch = Input.GetTouch(0);
                 // holdTime keeps growing for as long as the first finger stays down. It is only
-                // reset when that touch ends.
+                // reset when that touch ends or is cancelled.
                 holdTime += 1 * Time.deltaTime;
 
                 switch (myTouch.phase) {
@@ -598,6 +598,12 @@ public class Character : MonoBehaviour {
                         if (lifeCount <= 0) {
                             animator.SetTrigger("fall");
                         }
+                        holdTime = 0;
+                        holdSign.SetActive(false);
+                        break;
+                    case TouchPhase.Canceled:
+                        // A touch the system takes away neither steps nor fires.
+                        canMove = true;
                         holdTime = 0;
                         holdSign.SetActive(false);
                         break;
@@ -915,7 +921,8 @@ public class Character : MonoBehaviour {
 
     void CheckLoot() {
         List<Transform> lootList = level.lootInScene;
-        for (int i = 0; i < lootList.Count; i++) {
+        // Backwards, so taking an item off the list does not skip the next one.
+        for (int i = lootList.Count - 1; i >= 0; i--) {
             Transform loot = lootList[i];
             if (loot.position == currentPlayerTile) {
                 level.lootInScene.Remove(loot);
@@ -1165,6 +1172,15 @@ public class Character : MonoBehaviour {
                                 comboGoal++;
                                 Stats.manager.killedBandits = Stats.manager.killedBandits + 1;
                                 Events.Increment(Events.killedBandits);
+                                if (weaponType == 0) {
+                                    Events.Increment(Events.killedBanditsRevolver);
+                                }
+                                if (weaponType == 1) {
+                                    Events.Increment(Events.killedBanditsShotgun);
+                                }
+                                if (weaponType == 2) {
+                                    Events.Increment(Events.killedBanditsMeelee);
+                                }
                             }
                             // Every fifth non-innocent kill pays comboPrize, which starts at 10
                             // and grows by 5: 10, 15, 20 and so on. The super sound plays when
@@ -1200,15 +1216,6 @@ public class Character : MonoBehaviour {
                                 Achievements.Unlock("ACHIEVEMENT_ID_COMBO_50", "50x Combo");
                             }
                         }
-                    }
-                    if (weaponType == 0) {
-                        Events.Increment(Events.killedBanditsRevolver);
-                    }
-                    if (weaponType == 1) {
-                        Events.Increment(Events.killedBanditsShotgun);
-                    }
-                    if (weaponType == 2) {
-                        Events.Increment(Events.killedBanditsMeelee);
                     }
                 }
                 break;
@@ -1509,8 +1516,8 @@ public class Character : MonoBehaviour {
                 bloodParent = Level.manager.currentInterior;
             }
             level.DropBlood(currentPlayerTile, 0, bloodParent);
-            for (int i = 0; i < damageAmount; i++) {
-                lifeIcon[lifeCount-1].GetComponent<Animation>().Play("lifeLoss");
+            for (int i = 0; i < damageAmount && i < lifeCount; i++) {
+                lifeIcon[lifeCount-1-i].GetComponent<Animation>().Play("lifeLoss");
             }
             if (lifeCount > 0) {
                 // Damage is not clamped, so lifeCount can drop below zero. Every check treats any

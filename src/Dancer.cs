@@ -19,21 +19,23 @@ public class Dancer : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        // OnEnable runs before Start on first activation, so Start runs twice then and the dancer
-        // is added to Level.manager.dancers twice.
+        // OnEnable runs before Start on first activation, so only a re-enable starts the dance
+        // again here.
         GameEvents.pianoStopped += StopDancing;
-        if (canDance)
+        if (canDance && wasDisabled)
         {
             Start();
         }
     }
 
     /// <summary>
-    /// Removes listeners for the events defined into the GameEvents class.
+    /// Removes listeners for the events defined into the GameEvents class, and the dancer from the
+    /// level's list, which a re-enable joins again.
     /// </summary>
     void OnDisable()
     {
         GameEvents.pianoStopped -= StopDancing;
+        Level.manager.dancers.Remove(this);
         wasDisabled = true;
     }
 

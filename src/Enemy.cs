@@ -991,8 +991,8 @@ public class Enemy : MonoBehaviour
                 int nextDirection = checkAndConfirmDirection(direction);
                 StartCoroutine(Rotate(newRotation(nextDirection), nextDirection));
                 // The enemy turns but stays put when the player is on the other side of an
-                // interior wall.
-                if (character.isInside == isInside)//Don't trespass
+                // interior wall, or while it may not move, as when seated on a toilet.
+                if (character.isInside == isInside && shouldMove)//Don't trespass
                 {
                     StartCoroutine(MoveTo(newPosition(nextDirection)));
                 }
@@ -1247,9 +1247,9 @@ public class Enemy : MonoBehaviour
                         Transform horse = trap.parent;
                         horse.GetChild(0).GetComponent<Animator>().SetTrigger("kick");
 
-                        // Tile is checked again after the half second wait, since the enemy may
-                        // have moved off the trap.
-                        if (trap.position == currentEnemyTile)
+                        // Tile and life are checked again after the half second wait, since the
+                        // enemy may have moved off the trap or been killed.
+                        if (trap.position == currentEnemyTile && lifeCount > 0)
                         {
                             wasTrapped = true;
                             TakeDamage(2);
@@ -1556,8 +1556,8 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Decrements enemyCount only for non-innocents, matching Start, which counts only non-police
-    /// non-innocents; police deaths also decrement, which Exit and the count rely on together.
+    /// Decrements enemyCount only for the enemies that Start counted: neither police nor
+    /// innocents.
     /// </summary>
     void Die()
     {
@@ -1566,7 +1566,10 @@ public class Enemy : MonoBehaviour
         level.targetList.Remove(transform);
         if (!innocent)
         {
-            level.enemyCount -= 1;
+            if (!police)
+            {
+                level.enemyCount -= 1;
+            }
         }
         else
         {
@@ -1633,8 +1636,9 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on disable; a living non-innocent leaving is removed from the count so the gates can
-    /// still open. Indoor enemies move the spawner to where they stood.
+    /// Runs on disable; a living enemy that Start counted (neither police nor innocent) leaving is
+    /// removed from the count so the gates can still open. Indoor enemies move the spawner to where
+    /// they stood.
     /// </summary>
     void Exit()
     {
@@ -1643,7 +1647,7 @@ public class Enemy : MonoBehaviour
             spawner.transform.position = currentEnemyTile;
         }
         level.targetList.Remove(transform);
-        if (lifeCount > 0 && !innocent)
+        if (lifeCount > 0 && !innocent && !police)
         {
             level.enemyCount -= 1;
         }

@@ -31,11 +31,11 @@ public class EnemyRandomizer : MonoBehaviour
             int lastRandom = 0;
             for (int j = 0; j < quantityToEnable; j++) {
                 int random = Random.Range(0, totalChilds);
-                while (random == lastRandom) {
+                while (random == lastRandom || transform.GetChild(random).gameObject.activeSelf) {
                     random = Random.Range(0, totalChilds);
                 }
                 lastRandom = random;
-                transform.GetChild(j).gameObject.SetActive(true);
+                transform.GetChild(random).gameObject.SetActive(true);
             }
         }
     }

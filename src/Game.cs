@@ -100,14 +100,15 @@ public class Game : MonoBehaviour {
     void Update(){
 
         // Escape handles the first open layer in this order. It resumes or pauses the match, then
-        // closes the tutorial gift, then declines the second chance and ends the match, then
-        // closes the purchase window, then continues from the confirmation.
+        // closes the tutorial gift, then declines the second chance and ends the match once, then
+        // closes the purchase window, then continues from the confirmation. The declined offer
+        // stays flagged until the results show, so the same press does not also replay.
         if(Input.GetKeyDown(KeyCode.Escape)){
             if (hasStarted && !isOver && character.lifeCount > 0 && !isShowingPurchaseWindow && !MainUI.manager.isShowingTutorialGift){
                 PauseResume();
             }else if (MainUI.manager.isShowingTutorialGift) {
                 MainUI.manager.HideTutorialGift();
-            }else if (isShowingSecondChance) {
+            }else if (isShowingSecondChance && !isOver) {
                 secondChance.SetActive(false);
                 GameOver();
             }else if (isShowingPurchaseWindow) {
@@ -407,6 +408,8 @@ public class Game : MonoBehaviour {
     public void ShowGameOver()
     {
         Debug.Log("<color=yellow>Showing Game Over</color>");
+        // A declined offer ends here, so Back on the results replays.
+        isShowingSecondChance = false;
 
         MainUI.manager.HideQuests();
 

@@ -288,6 +288,7 @@ public class Level : MonoBehaviour {
 			lootInScene.Clear ();
 			trapList.Clear ();
 			lastTile.Clear ();
+			targetList.Add (character.transform);
 			ClearKarma ();
 
 			// Remove last module if it is not the first

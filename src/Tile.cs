@@ -74,7 +74,7 @@ public class Tile : MonoBehaviour
     /// </summary>
     void OnDrawGizmos()
     {
-        if (!typeA)
+        if (typeA)
         {
             Gizmos.color = GizmoManager.darkTile;
         }

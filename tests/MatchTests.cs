@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -209,7 +210,24 @@ public class MatchTests
         Play.Do("wait 4");
         Assert.Equal(0, Stats.manager.completedLevels);
         Assert.Equal("JUST ARRIVED AND GOT KILLED!", Stats.manager.levelTitle.text);
+        // Every life lost at once takes its own icon away.
+        Assert.All(Character.controller.lifeIcon.Take(3), icon => Assert.Equal("lifeLoss", typeof(Animation).GetField("lastClip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(icon.GetComponent<Animation>())));
         Play.NoExceptions();
+    }
+
+    [Fact]
+    public void DecliningTheOfferWithBackEndsTheMatchOnceAndBackOnTheResultsReplays()
+    {
+        Play.ToFirstFight();
+        Play.StandUntilShotDown();
+        Play.Do("wait 1.2");
+        Assert.True(Ask.Active(Game.manager.secondChance));
+        Play.Do("key Escape", "key Escape");
+        Assert.Single(Regex.Matches(Play.Log, "GAME OVER!"));
+        Play.Do("wait 3");
+        Assert.True(Ask.Active(Game.manager.panelGameOver));
+        Play.Do("key Escape");
+        Assert.Contains("Next scene: gameplay", Play.Log);
     }
 
     [Fact]
@@ -300,6 +318,57 @@ public class MatchTests
         Assert.NotEmpty(calmed);
         Play.Do("tap", "wait 0.5");
         Assert.All(calmed, c => Assert.False(Field(c, "desperate")));
+    }
+
+    [Fact]
+    public void PoliceAreLeftOutOfTheGateCountWhetherShotOrLeftBehind()
+    {
+        Play.ToFirstFight();
+        // What shooting five innocents does: the next level is a trouble level, its men police.
+        Play.Do("click Level.ChangeKarma 5");
+        Play.Hunt();
+        Play.GetUpOnce();
+        Play.WalkToNextLevel();
+        Assert.Equal(0, Level.manager.enemyCount);
+        Play.Hunt(leave: 1);
+        Assert.Equal(0, Level.manager.enemyCount);
+        Play.GetUpOnce();
+        Play.WalkToNextLevel();
+        int bandits = Level.manager.enemyCount;
+        Assert.True(bandits > 0);
+        // The policeman left alive goes when his module is taken away.
+        Play.Do("wait 4");
+        Assert.Equal(bandits, Level.manager.enemyCount);
+    }
+
+    [Fact]
+    public void OnlyAKillCountsAsABanditKilledWithTheWeapon()
+    {
+        var counts = GooglePlayGames.BasicApi.Events.EventsClient.counts;
+        uint Count(string id) { uint c; counts.TryGetValue(id, out c); return c; }
+        uint kills = Count(Events.killedBandits), revolverKills = Count(Events.killedBanditsRevolver);
+        // From the second station one bandit in three takes two shots to fall.
+        Play.ToFirstFight((Parameters.checkpointLevel, 3 * Parameters.checkpointSaveMultiplier));
+        Play.Hunt();
+        Play.GetUpOnce();
+        Play.WalkToNextLevel();
+        Play.Hunt();
+        Assert.True(Count(Events.killedBandits) > kills);
+        Assert.Equal(Count(Events.killedBandits) - kills, Count(Events.killedBanditsRevolver) - revolverKills);
+    }
+
+    [Fact]
+    public void AManFoundOnTheToiletStaysSeatedUntilHeGetsUp()
+    {
+        Play.ToFirstFight();
+        Vector3 toilet = Ask.Nearest("Toilet").position;
+        Play.Hunt("Toilet");
+        Enemy seated = Engine.FindAll<Enemy>().Single(e => e.enabled && e.onToilet);
+        Play.Do("swipe left", "wait 1.5");
+        Assert.Equal(toilet, seated.transform.position);
+        Play.Do("wait 1.5");
+        Assert.False(seated.onToilet);
+        Assert.NotEqual(toilet, seated.transform.position);
     }
 
     static bool Field(Civilian civilian, string name)
