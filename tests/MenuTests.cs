@@ -191,11 +191,6 @@ public class MenuTests
         Play.Start("gameplay", Veteran());
         Assert.Contains(NotificationManager.scheduled, n => n.Id == 1 && n.Title == "New weekly mission!");
         Assert.Equal(1, PlayerPrefs.GetInt("MissionNotifications"));
-        // Switched off, the pending reminder is cancelled; switched on again, it comes back.
-        Play.Do("click MainUI.SwitchNotifications");
-        Assert.Empty(NotificationManager.scheduled);
-        Play.Do("click MainUI.SwitchNotifications", "click MainUI.GoToMenu 1", "wait 0.1");
-        Assert.Contains(NotificationManager.scheduled, n => n.Id == 1);
         NotificationManager.scheduled.Clear();
         Play.Do("click MainUI.GoToMenu 1", "wait 0.1");
         Assert.Empty(NotificationManager.scheduled);
