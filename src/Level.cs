@@ -300,7 +300,7 @@ public class Level : MonoBehaviour {
 
 			// Create tutorial module: select from array (trainning levels)
 			Transform tutorialModulePrefab = tutorialModules [tutorialLevel];
-			Transform tutorialTransform = (Transform)Instantiate (tutorialModulePrefab, newModulePosition, Quaternion.identity);
+			Transform tutorialTransform = Instantiate (tutorialModulePrefab, newModulePosition, Quaternion.identity);
 			tutorialTransform.name = tutorialModulePrefab.name;
 			firstTilePosition = tutorialTransform.position;
 
@@ -861,7 +861,7 @@ public class Level : MonoBehaviour {
 			currentBackgroundColor = sandBackground;
 			newModulePrefab = desertModules [0];
 		}
-		Transform newModuleTransform = (Transform)Instantiate (newModulePrefab, newModulePosition, Quaternion.identity);
+		Transform newModuleTransform = Instantiate (newModulePrefab, newModulePosition, Quaternion.identity);
 		newModuleTransform.name = newModulePrefab.name;
 		firstTilePosition = newModuleTransform.position;
 

@@ -165,7 +165,7 @@ public class ObjectPool : MonoBehaviour
 	
 	public Transform instantiate (Transform requestedObject, Vector3 globalPosition, Vector3 eulerAngles)
 	{
-		Transform instantiatedObject = Instantiate(requestedObject, globalPosition, Quaternion.Euler(eulerAngles)) as Transform;
+		Transform instantiatedObject = Instantiate(requestedObject, globalPosition, Quaternion.Euler(eulerAngles));
 		instantiatedObject.name = requestedObject.name;
 		// Objects on layer 9 are left unparented and so are never found in a container for reuse.
 		if (instantiatedObject.gameObject.layer != 9)
