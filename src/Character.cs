@@ -426,9 +426,6 @@ public class Character : MonoBehaviour {
         if (weaponUpgrade != 1) {
             dualWeapons = false;
         }
-        if (weaponUpgrade != 1) {
-            dualWeapons = false;
-        }
 
         // Fixed child paths into the animated rig locate the hand bones. A model with a different
         // hierarchy would attach weapons to the wrong bones or throw.

@@ -535,11 +535,6 @@ public class Civilian : MonoBehaviour
         change.lastEnemyTile = lastCivilianTile;
         change.currentEnemyTile = currentCivilianTile;
 
-        Vector3 floorPos;
-
-        Vector3 curPosition = transform.position;
-        floorPos = new Vector3(Mathf.Round(curPosition.x), Mathf.Round(transform.position.y), Mathf.Round(transform.position.z));
-
         if (wanted)
         {
             change.wanted = true;

@@ -1177,13 +1177,6 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public bool isTileFree (Vector3 tilePosition, bool isNPC = false) {
 
-		bool isTileForbidden = false;
-		for (int i = 0; i < lastTile.Count; i++) {
-			if (lastTile [i].position == tilePosition) {
-				isTileForbidden = true;
-			}
-		}
-
 		if (!isNPC) {
 			if (freeTiles.Contains (tilePosition)) {
 				return true;

@@ -112,14 +112,12 @@ public class Musician : MonoBehaviour
 	
 	IEnumerator Rotate (Vector3 newRotation, int shootDir = 0, bool move = false)
 	{
-		Vector3 rotation = newRotation;
-
 		// RotateTowards ends on the exact target, so the loop finishes; shootDir and move are not
 		// read.
-		while (transform.rotation != Quaternion.Euler(rotation))
+		while (transform.rotation != Quaternion.Euler(newRotation))
 		{
 			yield return 0;
-			transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(rotation), rotationSpeed * 500 * Time.deltaTime);		
+			transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(newRotation), rotationSpeed * 500 * Time.deltaTime);		
 		}
 	}
 

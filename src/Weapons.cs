@@ -105,7 +105,6 @@ public class Weapons : MonoBehaviour
 
     public void ChooseWeaponType(int weaponType = 0)
     {
-        int previousUpgrade = PlayerPrefs.GetInt("cu");
         if (weaponType == 0)
         {
             Audio.manager.Play("revolverReload");
@@ -125,7 +124,6 @@ public class Weapons : MonoBehaviour
 
     public void ChooseWeaponModel(int weaponModel = 0)
     {
-        int previousWeaponType = PlayerPrefs.GetInt("cw");
         PlayerPrefs.SetInt("cwm", weaponModel);
         Character.controller.ChangeWeapons();
     }
