@@ -66,7 +66,7 @@ public class Game : MonoBehaviour {
     private int giftHoursInterval = 6;
     private int giftMinutesInterval = 6;
     private System.DateTime nextGiftTime;
-    private long temp;
+    private long lastTimeStamp;
     #endregion
 
     void Awake(){
@@ -428,39 +428,39 @@ public class Game : MonoBehaviour {
         Invoke("StopRecording", 1f);
 
 		// Analytics
-        string GA_metric1 = "revolver";
+        string weaponName = "revolver";
         if (Character.controller.weaponType == 1)
         {
-            GA_metric1 = "shotgun";
+            weaponName = "shotgun";
         }
         if (Character.controller.weaponType == 2)
         {
-            GA_metric1 = "meelee";
+            weaponName = "meelee";
         }
-        string GA_metric2 = "no_upgrades";
+        string upgradeName = "no_upgrades";
         if (Character.controller.weaponUpgrade == 1)
         {
-            GA_metric2 = "dual_guns";
+            upgradeName = "dual_guns";
         }
         else if (Character.controller.weaponUpgrade == 2)
         {
-            GA_metric2 = "sight";
+            upgradeName = "sight";
         }
         else if (Character.controller.weaponUpgrade == 3)
         {
-            GA_metric2 = "power_bullets";
+            upgradeName = "power_bullets";
         }
         else if (Character.controller.weaponUpgrade == 4)
         {
-            GA_metric2 = "horse";
+            upgradeName = "horse";
         }
 
         string matchEvent = "match_results";
         Dictionary<string, object> eventData = new Dictionary<string, object>();
         // chosenChar must be a valid index into Parameters.names, or building the event throws.
         eventData.Add("character", Parameters.names[character.chosenChar]);
-        eventData.Add("weapon", GA_metric1);
-        eventData.Add("upgrade", GA_metric2);
+        eventData.Add("weapon", weaponName);
+        eventData.Add("upgrade", upgradeName);
         eventData.Add("quest_level", Missions.manager.questLevel);
         eventData.Add("final_level", Level.manager.levelCount);
         eventData.Add("wanted_posters", Stats.manager.wantedPosters);
@@ -487,18 +487,18 @@ public class Game : MonoBehaviour {
 
         // The event name depends on the weapon and the upgrade, for example weapon_shotgun or
         // upgrade_sight.
-        string weaponEvent = "weapon_" + GA_metric1;
+        string weaponEvent = "weapon_" + weaponName;
         eventData = new Dictionary<string, object>();
-        eventData.Add("upgrade", GA_metric2);
+        eventData.Add("upgrade", upgradeName);
         eventData.Add("killed_bandits", Stats.manager.killedBandits);
         eventData.Add("killed_innocents", Stats.manager.killedInnocents);
         eventData.Add("final_level", Level.manager.levelCount);
         eventData.Add("rewards", Stats.manager.rewards);
         Analytics.CustomEvent(weaponEvent, eventData);
 
-        string upgradeEvent = "upgrade_" + GA_metric2;
+        string upgradeEvent = "upgrade_" + upgradeName;
         eventData = new Dictionary<string, object>();
-        eventData.Add("weapon", GA_metric1);
+        eventData.Add("weapon", weaponName);
         eventData.Add("killed_bandits", Stats.manager.killedBandits);
         eventData.Add("killed_innocents", Stats.manager.killedInnocents);
         eventData.Add("final_level", Level.manager.levelCount);
@@ -648,15 +648,15 @@ public class Game : MonoBehaviour {
         System.DateTime tempCurrentDate = System.DateTime.Now;
         if (PlayerPrefs.HasKey("lts"))
         {
-            temp = System.Convert.ToInt64(PlayerPrefs.GetString("lts"));
+            lastTimeStamp = System.Convert.ToInt64(PlayerPrefs.GetString("lts"));
         }
         else
         {
             // With no stored time, the base time is the earliest possible DateTime, so the gift is
             // always available.
-            temp = 0;
+            lastTimeStamp = 0;
         }
-        System.DateTime oldDate = System.DateTime.FromBinary(temp);
+        System.DateTime oldDate = System.DateTime.FromBinary(lastTimeStamp);
 
         // Levels 1 and 2 count in minutes. Every other level, including 0, counts in hours.
         if (giftLevel == 1)

@@ -122,7 +122,7 @@ public class ObjectPool : MonoBehaviour
 
 	public Transform request (Transform requestedObject, Vector3 globalPosition, Vector3 eulerAngles)
 	{		
-		bool objectNotFound = false;
+		bool objectFound = false;
 		
 		Transform requestedContainer = container(requestedObject);		
 		for (int i = 0; i < requestedContainer.childCount; i++)
@@ -139,7 +139,7 @@ public class ObjectPool : MonoBehaviour
 					// visible jumps away.
 					if (objectPosition.z + 6 < Character.controller.transform.position.z) //PEGA UM OBJETO DA POOL SE ELE ESTIVER A PELO MENOS 6 TILES ATRÁS DO JOGADOR
 					{
-						objectNotFound = true;
+						objectFound = true;
 						containerObject.position = globalPosition;
 						containerObject.rotation = Quaternion.Euler(eulerAngles);
 						containerObject.gameObject.SetActive(true);						
@@ -152,7 +152,7 @@ public class ObjectPool : MonoBehaviour
 		
 		// The flag is set only right before returning, so a loop that ends always leads to a new
 		// instance.
-		if (!objectNotFound) 
+		if (!objectFound) 
 		{
 			return instantiate(requestedObject, globalPosition, eulerAngles);		
 		}
