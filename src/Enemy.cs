@@ -415,8 +415,8 @@ public class Enemy : MonoBehaviour
         {
             case 0: //Weapon Stats and Mesh for Revolver
                 weapon = "Revolver";
-                attackSound = "pistol01";
-                ricochetSound = "ricochet";
+                attackSound = Parameters.revolverAttack;
+                ricochetSound = Parameters.revolverRicochet;
                 hitSound = null;
                 weaponPower = Parameters.revolverDamage;
                 weaponRange = Parameters.revolverRange;
@@ -430,8 +430,8 @@ public class Enemy : MonoBehaviour
 
             case 1: //Weapon Stats and Mesh for Shotgun
                 weapon = "Shotgun";
-                attackSound = "shotgun01";
-                ricochetSound = "ricochet";
+                attackSound = Parameters.shotgunAttack;
+                ricochetSound = Parameters.shotgunRicochet;
                 hitSound = null;
                 // Shotguns cannot be dual wielded, so that upgrade is dropped.
                 if (weaponUpgrade == 1)
@@ -450,18 +450,18 @@ public class Enemy : MonoBehaviour
 
             case 2: //Weapon Stats and Mesh for Butcher Knife
                 weapon = "Meelee";
-                attackSound = "butcherSwing";
-                ricochetSound = "ricochetBladeMelee";
-                hitSound = "stab";
+                attackSound = Parameters.meeleeAttack;
+                ricochetSound = Parameters.meeleeRicochet;
+                hitSound = Parameters.meeleeHit;
                 if (weaponModel == 0)
                 {
-                    attackSound = "macheteSwing";
+                    attackSound = Parameters.macheteAttack;
                 }
                 else if (weaponModel == 2)
                 {
-                    attackSound = "butcherSwing";
-                    ricochetSound = "hammerRicochet";
-                    hitSound = "hammerSlam";
+                    attackSound = Parameters.hammerAttack;
+                    ricochetSound = Parameters.hammerRicochet;
+                    hitSound = Parameters.hammerHit;
                 }
                 // Melee keeps only the horse upgrade.
                 if(weaponUpgrade == 1 || weaponUpgrade == 2 || weaponUpgrade == 3)
